@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FatCannonAction : MonoBehaviour
+{
+  public int itsMaxLife;
+  public GameObject itsExplosion;
+  private int itsLife;
+  private int itsPhase;
+
+  public virtual void Awake()
+  {
+    this.itsLife = this.itsMaxLife;
+    this.itsPhase = 0;
+  }
+
+  public virtual void ObjectCollided(int theTargetType)
+  {
+    // Only target type 5 counts, and phase 9 marks the cannon as already destroyed.
+    if (theTargetType != 5 || 9 <= this.itsPhase)
+      return;
+    // With max life N, the Nth hit destroys it.
+    if (1 < this.itsLife)
+    {
+      --this.itsLife;
+    }
+    else
+    {
+      this.itsPhase = 9;
+      Instantiate((UnityEngine.Object) this.itsExplosion, this.transform.position, Quaternion.identity);
+      Destroy((UnityEngine.Object) this.gameObject);
+    }
+  }
+}
