@@ -166,7 +166,7 @@ public class MenuManager : MonoBehaviour
                 GUI.Label(new Rect(160, 530, 500, 20), "数字キーでゲーム番号を選び、空白キーでゲーム開始。", itsGuideStyle);
                 GUI.Label(new Rect(160, 550, 500, 20), "[ esc ]キーで終了、[ H ]キーで説明表示、[ , ]と[ . ]キーで音量調節。", itsGuideStyle);
 
-                break;
+                goto case 3;
 
             case 3:
             case 4:

@@ -67,7 +67,7 @@ public class PeekabooGunner : MonoBehaviour {
 
 								// Vector3.Angle has no sign, so the angle is mirrored about 180
 								// degrees by the sign of the vertical offset.
-								if(aDelta.y <= 0)							
+								if(0 < aDelta.y)							
 									anAngle = (180 - anAngle) * Mathf.Deg2Rad;
 								else
 									anAngle = (180 + anAngle) * Mathf.Deg2Rad;
