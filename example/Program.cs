@@ -24,7 +24,8 @@ public static class Program
         {
             var aWords = aLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             var aSeconds = 0.0F;
-            var isTimed = 0 < aWords.Length && float.TryParse(aWords[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out aSeconds);
+            // A lone number is a number key; after a key it is the seconds.
+            var isTimed = 1 < aWords.Length && float.TryParse(aWords[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out aSeconds);
             var aHeld = isTimed ? aWords[..^1] : aWords;
 
             if (aWords.Length == 1 && aWords[0] == "look") Look();

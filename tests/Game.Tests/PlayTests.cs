@@ -107,4 +107,30 @@ public class PlayTests
         Play.Run(0.2F);
         Assert.NotNull(Play.Ship);
     }
+
+    [Fact]
+    public void LaunchersAndSprinklersSendOutTheirPooledFlyers()
+    {
+        Play.Start();
+        Play.StartGame("1");
+        Play.Run(6);
+        var aMayflies = Play.Named("Mayfly3(Clone)");
+        var aPlanktons = Play.Named("Plankton(Clone)");
+        Assert.NotEmpty(aMayflies);
+        Assert.True(8 < aPlanktons.Length);
+        Assert.Contains(aMayflies, m => m.transform.position.x < 79 && m.transform.position.z == 0);
+        Assert.Contains(aPlanktons, p => p.transform.position.z < -99);
+        Assert.Equal(GameObject.Find("FieldObjectsHub").transform, aPlanktons[0].transform.parent);
+    }
+
+    [Fact]
+    public void TheShipsDeploySoundIsCleanedAwayAfterItsClip()
+    {
+        Play.Start();
+        Play.StartGame("0");
+        Play.Run(0.1F);
+        Assert.Single(Play.Named("DeploySound(Clone)"));
+        Play.Run(0.5F);
+        Assert.Empty(Play.Named("DeploySound(Clone)"));
+    }
 }

@@ -32,7 +32,7 @@ public class ShipTests
     }
 
     [Fact]
-    public void EnemyBulletsCostDamage()
+    public void EnemyBulletsContactsAndCloseCallsCostDamage()
     {
         Play.Start();
         Play.StartGame("1");
@@ -40,6 +40,22 @@ public class ShipTests
         Play.Ship.transform.position = new Vector3(24, 26, 0);
         Play.Run(4);
         Assert.True(0 < Play.Damage());
+
+        Play.Start();
+        Play.StartGame("1");
+        Play.Ship.transform.position = new Vector3(101, 16.5F, 0);
+        Play.Run(0.1F);
+        Assert.Equal(1, Play.Damage());
+        Play.Run(0.5F);
+        Assert.Equal(3, Play.Damage());
+
+        Play.Start();
+        Play.StartGame("1");
+        Play.Ship.transform.position = new Vector3(30.5F, 21, 0);
+        Play.Run(0.1F);
+        Play.Spawn(8, new Vector3(30, 20, 0)).GetComponent<HotPlateGunner>().enabled = false;
+        Play.Run(0.2F);
+        Assert.InRange(Play.Damage(), 5, 15);
     }
 
     [Theory]
