@@ -152,7 +152,7 @@ namespace UnityEngine
 				{
 					foreach (var aField in aType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 					{
-						if (aField.IsNotSerialized) continue;
+						if (aField.IsDefined(typeof(NonSerializedAttribute))) continue;
 						var aValue = aField.GetValue(aPair.Key);
 						if (aValue is Array aArray)
 						{

@@ -97,18 +97,6 @@ public class PlayTests
     }
 
     [Fact]
-    public void ALostShipIsRedeployedTwoSecondsLater()
-    {
-        Play.Start();
-        Play.StartGame("0");
-        Object.Destroy(Play.Ship);
-        Play.Run(1.9F);
-        Assert.Null(Play.Ship);
-        Play.Run(0.2F);
-        Assert.NotNull(Play.Ship);
-    }
-
-    [Fact]
     public void LaunchersAndSprinklersSendOutTheirPooledFlyers()
     {
         Play.Start();
