@@ -23,7 +23,6 @@ namespace UnityEngine
 		public float z;
 
 		public Vector3(float theX, float theY, float theZ) { x = theX; y = theY; z = theZ; }
-		public Vector3(float theX, float theY) : this(theX, theY, 0) { }
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
