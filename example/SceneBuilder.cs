@@ -39,10 +39,12 @@ public static class SceneBuilder
         aShipAction.itsMaxLife = 20;
         aShipAction.itsExplosion = aExplosion;
         aShip.AddComponent<SoundEffectCaster>().itsSoundEffect = aSoundEffect;
-        Child(aShip, "TriShot").AddComponent<ParticleEmitter>().collidesWith = 1 << EnemyLayer | 1;
-        Child(aShip, "GhostShot").AddComponent<ParticleEmitter>().collidesWith = 1 << EnemyLayer;
-        aShip.transform.Find("TriShot").gameObject.AddComponent<CollisionActionP>();
-        aShip.transform.Find("GhostShot").gameObject.AddComponent<CollisionActionP>();
+        foreach (var (aName, aLayers) in new[] { ("TriShot", 1 << EnemyLayer | 1), ("GhostShot", 1 << EnemyLayer) })
+        {
+            var aShot = Child(aShip, aName);
+            aShot.AddComponent<ParticleEmitter>().collidesWith = aLayers;
+            aShot.AddComponent<CollisionActionP>();
+        }
 
         var aMonitor = Prefab("GameMonitor");
         var aOrbs = aMonitor.AddComponent<PerformanceMonitor>().itsOrbPicture;
