@@ -59,7 +59,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Every live object with its position, the particles of each emitter and each sound that plays.
+    /// Every live object with its position, " hidden" where its Renderer is disabled, the particles
+    /// of each emitter and each sound that plays.
     /// </summary>
     private static void Look()
     {
@@ -69,6 +70,8 @@ public static class Program
     private static void Look(Transform theTransform, int theDepth)
     {
         var aLine = new string(' ', theDepth * 2) + theTransform.name + " " + theTransform.position;
+        var aRenderer = theTransform.GetComponent<Renderer>();
+        if (aRenderer && !aRenderer.enabled) aLine += " hidden";
         var aEmitter = theTransform.GetComponent<ParticleEmitter>();
         if (aEmitter) aLine += " particles " + aEmitter.particleCount;
         var aAudio = theTransform.GetComponent<AudioSource>();

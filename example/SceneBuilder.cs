@@ -68,7 +68,10 @@ public static class SceneBuilder
         var aSetting = aPlayer.AddComponent<SettingManager>();
         aSetting.itsVolumeBasePicture = Picture("VolumeBasePicture");
         aSetting.itsVolumePointerPicture = Picture("VolumePointerPicture");
-        Audio(aPlayer, "LoopSound", 1).loop = true;
+        var aLoop = Audio(aPlayer, "LoopSound", 1);
+        aLoop.loop = true;
+        // LoopAudio starts it when the dial turns.
+        aLoop.playOnAwake = false;
         aPlayer.AddComponent<LoopAudio>();
         aPlayer.AddComponent<ScreenManager>();
         var aMask = Child(aPlayer, "MaskPlane");

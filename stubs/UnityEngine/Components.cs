@@ -130,12 +130,23 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;
-		public bool isPlaying { get; private set; }
+		/// <summary>Plays when its object wakes.</summary>
+		public bool playOnAwake = true;
+		private bool isSounding;
+		private float itsStartTime;
 
-		internal override Component Copy() => new AudioSource { clip = clip, volume = volume, pitch = pitch, loop = loop };
+		internal override Component Copy() => new AudioSource { clip = clip, volume = volume, pitch = pitch, loop = loop, playOnAwake = playOnAwake };
 
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		/// <summary>A sound that doesn't loop stops once its clip's length, at its pitch, has passed.</summary>
+		public bool isPlaying => isSounding && (loop || Time.time < itsStartTime + clip.length / pitch);
+
+		public void Play()
+		{
+			isSounding = true;
+			itsStartTime = Time.time;
+		}
+
+		public void Stop() => isSounding = false;
 	}
 
 	public static class AudioListener

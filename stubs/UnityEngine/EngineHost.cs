@@ -78,6 +78,7 @@ namespace UnityEngine
 		{
 			isSceneAwake = true;
 			foreach (var aBehaviour in Behaviours().ToArray()) Awake(aBehaviour);
+			PlayOnAwake(Parts<AudioSource>());
 			StartNew();
 		}
 
@@ -191,13 +192,19 @@ namespace UnityEngine
 			return aCopy;
 		}
 
-		/// <summary>Makes a copied tree live and runs its Awakes at once.</summary>
+		/// <summary>Makes a copied tree live and runs its Awakes at once, then plays its sounds that play on awake.</summary>
 		internal static void Awaken(GameObject theRoot)
 		{
 			var aObjects = Tree(theRoot).ToArray();
 			foreach (var aObject in aObjects) Register(aObject);
-			if (isSceneAwake)
-				foreach (var aBehaviour in aObjects.SelectMany(o => o.itsComponents).OfType<MonoBehaviour>().ToArray()) Awake(aBehaviour);
+			if (!isSceneAwake) return;
+			foreach (var aBehaviour in aObjects.SelectMany(o => o.itsComponents).OfType<MonoBehaviour>().ToArray()) Awake(aBehaviour);
+			PlayOnAwake(aObjects.SelectMany(o => o.itsComponents).OfType<AudioSource>());
+		}
+
+		private static void PlayOnAwake(IEnumerable<AudioSource> theSources)
+		{
+			foreach (var aSource in theSources.ToArray()) if (aSource.playOnAwake) aSource.Play();
 		}
 
 		private static IEnumerable<GameObject> Tree(GameObject theRoot) =>

@@ -117,7 +117,7 @@ public class PlayTests
         Play.Start();
         Play.StartGame("0");
         Play.Run(0.1F);
-        Assert.Single(Play.Named("DeploySound(Clone)"));
+        Assert.True(Assert.Single(Play.Named("DeploySound(Clone)")).GetComponent<AudioSource>().isPlaying);
         Play.Run(0.5F);
         Assert.Empty(Play.Named("DeploySound(Clone)"));
     }
