@@ -135,7 +135,7 @@ namespace UnityEngine
 		private bool isSounding;
 		private float itsStartTime;
 
-		internal override Component Copy() => new AudioSource { clip = clip, volume = volume, pitch = pitch, loop = loop, playOnAwake = playOnAwake };
+		internal override Component Copy() => new AudioSource { enabled = enabled, clip = clip, volume = volume, pitch = pitch, loop = loop, playOnAwake = playOnAwake };
 
 		/// <summary>A sound that doesn't loop stops once its clip's length, at its pitch, has passed.</summary>
 		public bool isPlaying => isSounding && (loop || Time.time < itsStartTime + clip.length / pitch);

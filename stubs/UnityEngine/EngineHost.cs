@@ -204,7 +204,7 @@ namespace UnityEngine
 
 		private static void PlayOnAwake(IEnumerable<AudioSource> theSources)
 		{
-			foreach (var aSource in theSources.ToArray()) if (aSource.playOnAwake) aSource.Play();
+			foreach (var aSource in theSources.ToArray()) if (aSource.enabled && aSource.playOnAwake) aSource.Play();
 		}
 
 		private static IEnumerable<GameObject> Tree(GameObject theRoot) =>
