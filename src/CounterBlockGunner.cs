@@ -19,6 +19,7 @@ public class CounterBlockGunner : MonoBehaviour
   private static Color itsColor;
   private Transform itsTransform;
   private Vector3[] itsEmitPosition;
+  private Vector3[] itsEmitVelocity;
   private int itsFireIndex;
   private float itsFireTime;
 
@@ -58,11 +59,13 @@ public class CounterBlockGunner : MonoBehaviour
       CounterBlockGunner.itsColor = new Color(1f, 1f, 0.0f);
     }
     this.itsEmitPosition = new Vector3[15];
+    this.itsEmitVelocity = new Vector3[15];
     for (int index = 0; index < 15; ++index)
     {
-      // The offsets are turned into world points through this block's transform once at start, so
-      // the fan follows the block's rotation but not later movement.
+      // The offsets and velocities are turned into world space through this block's transform once
+      // at start, so the fan follows the block's rotation but not later movement.
       this.itsEmitPosition[index] = this.itsTransform.TransformPoint(CounterBlockGunner.itsOffset[index]);
+      this.itsEmitVelocity[index] = this.itsTransform.TransformDirection(CounterBlockGunner.itsVelocity[index]);
     }
   }
 
@@ -106,7 +109,7 @@ public class CounterBlockGunner : MonoBehaviour
   private void SingleShot(int theIndex)
   {
     // A small random extra energy from 0 to 0.125 keeps the shots of a group from being identical.
-    CounterBlockGunner.itsBulletManager.SingleShot(this.itsEmitPosition[theIndex], CounterBlockGunner.itsVelocity[theIndex], CounterBlockGunner.itsSize, CounterBlockGunner.itsEnergy + UnityEngine.Random.Range(0.0f, 0.125f), CounterBlockGunner.itsColor, 0.0f, true);
+    CounterBlockGunner.itsBulletManager.SingleShot(this.itsEmitPosition[theIndex], this.itsEmitVelocity[theIndex], CounterBlockGunner.itsSize, CounterBlockGunner.itsEnergy + UnityEngine.Random.Range(0.0f, 0.125f), CounterBlockGunner.itsColor, 0.0f, true);
   }
 
   static CounterBlockGunner()

@@ -67,7 +67,7 @@ public class PeekabooMotor : MonoBehaviour {
 				break;
 
 			case 2:
-				if(Mathf.Abs(itsRigidbody.velocity.y) < 0.1f) {
+				if(Mathf.Abs(itsTransform.InverseTransformDirection(itsRigidbody.velocity).y) < 0.1f) {
 					itsMovePhase = 3;
 					itsRigidbody.drag = 0;
 					}
@@ -84,7 +84,7 @@ public class PeekabooMotor : MonoBehaviour {
 				break;
 			
 			case 4:
-				if(Mathf.Abs(itsRigidbody.velocity.y) < 0.1f) {
+				if(Mathf.Abs(itsTransform.InverseTransformDirection(itsRigidbody.velocity).y) < 0.1f) {
 					itsMovePhase = 0;
 					// Once settled, wait 1 second before the next cycle; only the first wait after
 					// Awake lasts 3.
