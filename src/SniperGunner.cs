@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Fires a burst of six aimed shots; if no clear aim is found, fires one shot straight along local
-/// -X instead.
+/// Fires a burst of six aimed shots; if no clear aim is found, fires nothing until the next
+/// interval.
 /// </summary>
 [System.Serializable]
 public class SniperGunner : MonoBehaviour
@@ -55,8 +55,8 @@ public class SniperGunner : MonoBehaviour
         var aSameDirection = false;
         var angle = 0.0f;
         
-        // itsFireCountShort 0 aims, 1 to 5 repeat that aim; 9 marks a single fallback shot that
-        // ends the burst at once.
+        // itsFireCountShort 0 aims, 1 to 5 repeat that aim; 9 marks a burst with no clear aim, which
+        // fires nothing and ends at once.
         if (itsFireTime < Time.time) {
             if (itsFireCountShort == 0) {
                 aSameDirection = false;
