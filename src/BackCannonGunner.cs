@@ -52,8 +52,4 @@ public class BackCannonGunner : MonoBehaviour
       this.itsFireTime = Time.time + this.itsInterval;
     }
   }
-
-  static BackCannonGunner()
-  {
-  }
 }

@@ -111,8 +111,4 @@ public class CounterBlockGunner : MonoBehaviour
     // A small random extra energy from 0 to 0.125 keeps the shots of a group from being identical.
     CounterBlockGunner.itsBulletManager.SingleShot(this.itsEmitPosition[theIndex], this.itsEmitVelocity[theIndex], CounterBlockGunner.itsSize, CounterBlockGunner.itsEnergy + UnityEngine.Random.Range(0.0f, 0.125f), CounterBlockGunner.itsColor, 0.0f, true);
   }
-
-  static CounterBlockGunner()
-  {
-  }
 }

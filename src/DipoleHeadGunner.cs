@@ -61,8 +61,4 @@ public class DipoleHeadGunner : MonoBehaviour
       this.itsFireTime = Time.time + this.itsInterval;
     }
   }
-
-  static DipoleHeadGunner()
-  {
-  }
 }

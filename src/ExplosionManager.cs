@@ -59,8 +59,4 @@ public class ExplosionManager : MonoBehaviour
             }
         }
     }
-
-    public void Main()
-    {
-    }
 }

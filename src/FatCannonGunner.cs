@@ -111,8 +111,4 @@ public class FatCannonGunner : MonoBehaviour
       this.itsFireTime = Time.time + this.itsInterval;
     }
   }
-
-  static FatCannonGunner()
-  {
-  }
 }

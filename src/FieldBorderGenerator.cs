@@ -58,8 +58,4 @@ public class FieldBorderGenerator : MonoBehaviour
             Instantiate(itsBlock, new Vector3((float)s, 32, 0), Quaternion.identity).transform.parent = aTransform;
         }
     }
-
-    public void Main()
-    {
-    }
 }

@@ -325,8 +325,4 @@ public class FieldObjectsGenerator : MonoBehaviour
 
         if (itsFieldMisc) itsFieldMisc.BroadcastMessage("FieldClear");
     }
-
-    public void Main()
-    {
-    }
 }

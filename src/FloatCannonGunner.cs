@@ -56,8 +56,4 @@ public class FloatCannonGunner : MonoBehaviour
     }
     this.itsFireTime = Time.time + this.itsInterval;
   }
-
-  static FloatCannonGunner()
-  {
-  }
 }

@@ -111,8 +111,4 @@ public class FlyingDwarfGunner : MonoBehaviour
       this.itsFireTime = Time.time + this.itsInterval;
     }
   }
-
-  static FlyingDwarfGunner()
-  {
-  }
 }

@@ -165,8 +165,4 @@ public class HelpManager : MonoBehaviour
     {
         itsGuiMatrix = theGuiMatrix;
     }
-
-    public void Main()
-    {
-    }
 }

@@ -89,8 +89,4 @@ public class MaskPlaneController : MonoBehaviour
     {
         isMaskOn = false;
     }
-
-    public void Main()
-    {
-    }
 }

@@ -269,8 +269,4 @@ public class MenuManager : MonoBehaviour
     {
         itsGuiMatrix = theGuiMatrix;
     }
-
-    public void Main()
-    {
-    }
 }
