@@ -30,7 +30,7 @@ public class BackCannonGunner : MonoBehaviour
   {
     // The static settings are shared by every instance, and only the first gunner to start fills
     // them in; later ones see the manager already set.
-    if (!(bool) BackCannonGunner.itsBulletManager)
+    if (!BackCannonGunner.itsBulletManager)
     {
       BackCannonGunner.itsBulletManager = GameObject.Find("BulletEmitter").GetComponent<BulletManager>();
       BackCannonGunner.itsVelocity = new Vector3(2.5f, 0.0f, 0.0f);
@@ -46,7 +46,7 @@ public class BackCannonGunner : MonoBehaviour
   public virtual void Update()
   {
     // Fires only once the wait has passed, then waits a full interval.
-    if ((double) this.itsFireTime < (double) Time.time)
+    if (this.itsFireTime < Time.time)
     {
       BackCannonGunner.itsBulletManager.SingleShot(this.itsEmitPosition, BackCannonGunner.itsVelocity, BackCannonGunner.itsSize, BackCannonGunner.itsEnergy, BackCannonGunner.itsColor, 0.0f, true);
       this.itsFireTime = Time.time + this.itsInterval;

@@ -33,7 +33,7 @@ public class CounterBlockGunner : MonoBehaviour
   public virtual void Start()
   {
     float angle;
-    if (!(bool) CounterBlockGunner.itsBulletManager)
+    if (!CounterBlockGunner.itsBulletManager)
     {
       CounterBlockGunner.itsBulletManager = GameObject.Find("BulletEmitter").GetComponent<BulletManager>();
       CounterBlockGunner.itsOffset = new Vector3[15];
@@ -72,7 +72,7 @@ public class CounterBlockGunner : MonoBehaviour
   public virtual void Update()
   {
     CounterBlockGunner counterBlockGunner = this;
-    if ((double) counterBlockGunner.itsFireTime >= (double) Time.time)
+    if (counterBlockGunner.itsFireTime >= Time.time)
       return;
     // Each firing fires one group of five and moves on to the next, so the three groups take turns
     // round-robin.

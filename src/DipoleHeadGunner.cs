@@ -31,7 +31,7 @@ public class DipoleHeadGunner : MonoBehaviour
 
   public virtual void Start()
   {
-    if (!(bool) DipoleHeadGunner.itsBulletManager)
+    if (!DipoleHeadGunner.itsBulletManager)
     {
       DipoleHeadGunner.itsBulletManager = GameObject.Find("BulletEmitter").GetComponent<BulletManager>();
       DipoleHeadGunner.itsOffset = new Vector3[2];
@@ -53,7 +53,7 @@ public class DipoleHeadGunner : MonoBehaviour
 
   public virtual void Update()
   {
-    if ((double) this.itsFireTime < (double) Time.time)
+    if (this.itsFireTime < Time.time)
     {
       DipoleHeadGunner.itsBulletManager.SingleShot(this.itsEmitPosition[this.itsFireIndex], DipoleHeadGunner.itsVelocity[this.itsFireIndex], DipoleHeadGunner.itsSize, DipoleHeadGunner.itsEnergy, DipoleHeadGunner.itsColor, 0.0f, true);
       // Switches between the upper and lower emitter, so each fires once every two intervals.

@@ -28,8 +28,8 @@ public class FatCannonAction : MonoBehaviour
     else
     {
       this.itsPhase = 9;
-      Instantiate((UnityEngine.Object) this.itsExplosion, this.transform.position, Quaternion.identity);
-      Destroy((UnityEngine.Object) this.gameObject);
+      Instantiate(this.itsExplosion, this.transform.position, Quaternion.identity);
+      Destroy(this.gameObject);
     }
   }
 }

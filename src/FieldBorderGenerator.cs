@@ -48,14 +48,14 @@ public class FieldBorderGenerator : MonoBehaviour
         // 32 for rows 0 to 31.
         for (s = 0; s < 32; ++s)
         {
-            Instantiate(itsBlock, new Vector3(-1, (float)s, 0), Quaternion.identity).transform.parent = aTransform;
-            Instantiate(itsBlock, new Vector3(128, (float)s, 0), Quaternion.identity).transform.parent = aTransform;
+            Instantiate(itsBlock, new Vector3(-1, s, 0), Quaternion.identity).transform.parent = aTransform;
+            Instantiate(itsBlock, new Vector3(128, s, 0), Quaternion.identity).transform.parent = aTransform;
         }
 
         for (s = 0; s < 128; ++s)
         {
-            Instantiate(itsBlock, new Vector3((float)s, -1, 0), Quaternion.identity).transform.parent = aTransform;
-            Instantiate(itsBlock, new Vector3((float)s, 32, 0), Quaternion.identity).transform.parent = aTransform;
+            Instantiate(itsBlock, new Vector3(s, -1, 0), Quaternion.identity).transform.parent = aTransform;
+            Instantiate(itsBlock, new Vector3(s, 32, 0), Quaternion.identity).transform.parent = aTransform;
         }
     }
 }

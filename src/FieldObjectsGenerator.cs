@@ -74,7 +74,7 @@ public class FieldObjectsGenerator : MonoBehaviour
                     // appear the start is (0,0).
                     case "0":
 
-                        aStartPosition = new Vector2(t, (float)aZ);
+                        aStartPosition = new Vector2(t, aZ);
 
                         break;
 
@@ -83,7 +83,7 @@ public class FieldObjectsGenerator : MonoBehaviour
                         aPrefab = GetPrefab(aPrefabKey);
                         // Unknown keys give null and are skipped. Each prefab keeps its own
                         // rotation.
-                        if (aPrefab) Instantiate(aPrefab, new Vector3(t, (float)aZ, 0), aPrefab.transform.rotation).transform.parent = aHubTransform;
+                        if (aPrefab) Instantiate(aPrefab, new Vector3(t, aZ, 0), aPrefab.transform.rotation).transform.parent = aHubTransform;
 
                         break;
                 }

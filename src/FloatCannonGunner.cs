@@ -27,7 +27,7 @@ public class FloatCannonGunner : MonoBehaviour
   public virtual void Start()
   {
     float angle;
-    if (!(bool) FloatCannonGunner.itsBulletManager)
+    if (!FloatCannonGunner.itsBulletManager)
     {
       FloatCannonGunner.itsBulletManager = GameObject.Find("BulletEmitter").GetComponent<BulletManager>();
       FloatCannonGunner.itsVelocity = new Vector3[19];
@@ -46,7 +46,7 @@ public class FloatCannonGunner : MonoBehaviour
 
   public virtual void Update()
   {
-    if ((double) this.itsFireTime >= (double) Time.time)
+    if (this.itsFireTime >= Time.time)
       return;
     // The whole fan fires at once from the current position, each bullet with slightly random
     // energy.

@@ -32,7 +32,7 @@ public class FloatCannonMotor : MonoBehaviour
     this.itsStartPosition = this.itsTransform.position;
     this.itsPhase = 1;
     // Holds still for two seconds before the bobbing starts.
-    yield return (object) new WaitForSeconds(2f);
+    yield return new WaitForSeconds(2f);
     this.itsMovePhase = 1;
     this.itsRigidbody.drag = 0.0f;
   }
@@ -41,7 +41,7 @@ public class FloatCannonMotor : MonoBehaviour
   {
     // Height of the start point in the cannon's own frame; -0.5 means the cannon is 0.5 above it,
     // along its own up.
-    double startOffset = (double) this.itsTransform.InverseTransformPoint(this.itsStartPosition).y;
+    float startOffset = this.itsTransform.InverseTransformPoint(this.itsStartPosition).y;
     switch (this.itsMovePhase)
     {
       case 1:
@@ -55,12 +55,10 @@ public class FloatCannonMotor : MonoBehaviour
         }
         // Pushes toward an upward speed of 1: the force shrinks as local up speed nears 1 and
         // reverses above it.
-        double upForce = (double) (1f - this.itsTransform.InverseTransformDirection(this.itsRigidbody.velocity).y);
-        this.itsRigidbody.AddForce(this.itsMoveSpeed * (float) upForce);
+        this.itsRigidbody.AddForce(this.itsMoveSpeed * (1f - this.itsTransform.InverseTransformDirection(this.itsRigidbody.velocity).y));
         break;
       case 2:
-        double fallSpeed = (double) Mathf.Abs(this.itsRigidbody.velocity.y);
-        if (fallSpeed >= 0.100000001490116)
+        if (Mathf.Abs(this.itsRigidbody.velocity.y) >= 0.1f)
           break;
         this.itsMovePhase = 3;
         this.itsRigidbody.drag = 0.0f;
@@ -73,12 +71,10 @@ public class FloatCannonMotor : MonoBehaviour
           break;
         }
         // Same control as on the way up, but aiming at a downward speed of 1.
-        double downForce = (double) (-1f - this.itsTransform.InverseTransformDirection(this.itsRigidbody.velocity).y);
-        this.itsRigidbody.AddForce(this.itsMoveSpeed * (float) downForce);
+        this.itsRigidbody.AddForce(this.itsMoveSpeed * (-1f - this.itsTransform.InverseTransformDirection(this.itsRigidbody.velocity).y));
         break;
       case 4:
-        double riseSpeed = (double) Mathf.Abs(this.itsRigidbody.velocity.y);
-        if (riseSpeed >= 0.100000001490116)
+        if (Mathf.Abs(this.itsRigidbody.velocity.y) >= 0.1f)
           break;
         this.itsMovePhase = 1;
         this.itsRigidbody.drag = 0.0f;
@@ -98,8 +94,8 @@ public class FloatCannonMotor : MonoBehaviour
     else
     {
       this.itsPhase = 9;
-      Instantiate((UnityEngine.Object) this.itsExplosion, this.itsTransform.position, Quaternion.identity);
-      Destroy((UnityEngine.Object) this.gameObject);
+      Instantiate(this.itsExplosion, this.itsTransform.position, Quaternion.identity);
+      Destroy(this.gameObject);
     }
   }
 }

@@ -32,7 +32,7 @@ public class FlyingDwarfGunner : MonoBehaviour
 
   public virtual void Start()
   {
-    if (!(bool) FlyingDwarfGunner.itsBulletManager)
+    if (!FlyingDwarfGunner.itsBulletManager)
     {
       FlyingDwarfGunner.itsBulletManager = GameObject.Find("BulletEmitter").GetComponent<BulletManager>();
       FlyingDwarfGunner.itsTargetTransform = GameObject.FindWithTag("Player").transform;
@@ -53,7 +53,7 @@ public class FlyingDwarfGunner : MonoBehaviour
     float angle;
     float fireAngle = 0.0f;
     bool willFire;
-    if ((double) this.itsFireTime >= (double) Time.time)
+    if (this.itsFireTime >= Time.time)
       return;
     if (this.itsFireCountShort == 0)
     {
@@ -62,23 +62,23 @@ public class FlyingDwarfGunner : MonoBehaviour
       toTarget = FlyingDwarfGunner.itsTargetTransform.position - this.itsEmitPosition;
       distance = toTarget.magnitude;
       // Aims only at a player within 8 units and within 35 degrees of straight left.
-      if ((double) distance < 8.0)
+      if (distance < 8)
       {
         angle = Vector3.Angle(toTarget, -Vector3.right);
         // The sphere cast must hit an object at the player's own position, so anything in between
         // blocks the burst.
-        if ((double) angle < 35.0 && Physics.SphereCast(this.itsEmitPosition, 0.1f, toTarget, out hitInfo, distance))
+        if (angle < 35 && Physics.SphereCast(this.itsEmitPosition, 0.1f, toTarget, out hitInfo, distance))
         {
           Vector3 hitOffset = hitInfo.transform.position - FlyingDwarfGunner.itsTargetTransform.position;
-          if ((double) hitOffset.magnitude < 0.100000001490116)
+          if (hitOffset.magnitude < 0.1f)
           {
             willFire = true;
             // The angle is unsigned, so the sign of the vertical offset decides whether to tilt up
             // or down from 180 degrees.
-            if (0.0 < (double) toTarget.y)
-              fireAngle = (float) (180.0 - (double) angle) * ((float) Math.PI / 180f);
+            if (0 < toTarget.y)
+              fireAngle = (180f - angle) * ((float) Math.PI / 180f);
             else
-              fireAngle = (float) (180.0 + (double) angle) * ((float) Math.PI / 180f);
+              fireAngle = (180f + angle) * ((float) Math.PI / 180f);
           }
         }
       }

@@ -32,20 +32,20 @@ public class FlyingDwarfMotor : MonoBehaviour
     this.itsStartPosition = this.itsTransform.position;
     this.itsPhase = 1;
     // Holds still for two seconds before the bobbing starts.
-    yield return (object) new WaitForSeconds(2f);
+    yield return new WaitForSeconds(2f);
     this.itsMovePhase = 1;
     this.itsRigidbody.drag = 0.0f;
   }
 
   public virtual void FixedUpdate()
   {
-    double startOffset = (double) this.itsTransform.InverseTransformPoint(this.itsStartPosition).y;
+    float startOffset = this.itsTransform.InverseTransformPoint(this.itsStartPosition).y;
     switch (this.itsMovePhase)
     {
       case 1:
         // Turns when 1.2 above the start, along its own up, with a force twice the floating
         // cannon's.
-        if (startOffset <= -1.20000004768372)
+        if (startOffset <= -1.2f)
         {
           this.itsMovePhase = 2;
           this.itsRigidbody.drag = 10f;
@@ -56,25 +56,23 @@ public class FlyingDwarfMotor : MonoBehaviour
         return;
       case 2:
         // Heavy drag of 10 brakes it; the next leg starts once vertical speed is under 0.5.
-        if ((double) Mathf.Abs(this.itsRigidbody.velocity.y) >= 0.5)
+        if (Mathf.Abs(this.itsRigidbody.velocity.y) >= 0.5)
           break;
         this.itsMovePhase = 3;
         this.itsRigidbody.drag = 0.0f;
         break;
       case 3:
-        if (startOffset >= 1.20000004768372)
+        if (startOffset >= 1.2f)
         {
           this.itsMovePhase = 4;
           this.itsRigidbody.drag = 10f;
           break;
         }
         // Pushes toward a downward speed of 1 until 1.2 below the start.
-        double downForce = (double) (-1f - this.itsTransform.InverseTransformDirection(this.itsRigidbody.velocity).y);
-        this.itsRigidbody.AddForce(this.itsMoveSpeed * (float) downForce);
+        this.itsRigidbody.AddForce(this.itsMoveSpeed * (-1f - this.itsTransform.InverseTransformDirection(this.itsRigidbody.velocity).y));
         break;
       case 4:
-        double riseSpeed = (double) Mathf.Abs(this.itsRigidbody.velocity.y);
-        if (riseSpeed >= 0.5)
+        if (Mathf.Abs(this.itsRigidbody.velocity.y) >= 0.5)
           break;
         this.itsMovePhase = 1;
         this.itsRigidbody.drag = 0.0f;
@@ -94,8 +92,8 @@ public class FlyingDwarfMotor : MonoBehaviour
     else
     {
       this.itsPhase = 9;
-      Instantiate((UnityEngine.Object) this.itsExplosion, this.itsTransform.position, Quaternion.identity);
-      Destroy((UnityEngine.Object) this.gameObject);
+      Instantiate(this.itsExplosion, this.itsTransform.position, Quaternion.identity);
+      Destroy(this.gameObject);
     }
   }
 }

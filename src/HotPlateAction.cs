@@ -28,8 +28,8 @@ public class HotPlateAction : MonoBehaviour
     {
       this.itsPhase = 9;
       // The explosion is set 0.4 down along the plate's own up and keeps the plate's rotation.
-      Instantiate((UnityEngine.Object) this.itsExplosion, this.transform.position - this.transform.up * 0.4f, this.transform.rotation);
-      Destroy((UnityEngine.Object) this.gameObject);
+      Instantiate(this.itsExplosion, this.transform.position - this.transform.up * 0.4f, this.transform.rotation);
+      Destroy(this.gameObject);
     }
   }
 }

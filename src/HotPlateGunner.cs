@@ -26,7 +26,7 @@ public class HotPlateGunner : MonoBehaviour
   public virtual void Start()
   {
     // The static settings are filled only by the first plate to start and shared by all.
-    if (!(bool) HotPlateGunner.itsBulletManager)
+    if (!HotPlateGunner.itsBulletManager)
     {
       HotPlateGunner.itsBulletManager = GameObject.Find("BulletEmitter").GetComponent<BulletManager>();
       HotPlateGunner.itsSize = 0.15f;
@@ -48,7 +48,7 @@ public class HotPlateGunner : MonoBehaviour
 
   public virtual void Update()
   {
-    if ((double) this.itsFireTime >= (double) Time.time)
+    if (this.itsFireTime >= Time.time)
       return;
     // Each emitter gets its own random energy of 2.25 to 2.75, so the row of bullets doesn't move
     // as one.
