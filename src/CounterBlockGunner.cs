@@ -46,7 +46,7 @@ public class CounterBlockGunner : MonoBehaviour
           // Three groups of five shots, 30 degrees apart and starting at 148.5 degrees, with 0.75
           // degrees between shots in a group; for example slot 7 is 148.5 + 30 + 1.5 = 180
           // degrees.
-          angle = (148.5f + group * 30f + step * 0.75f) * 0.017453292f;
+          angle = (148.5f + group * 30f + step * 0.75f) * Mathf.Deg2Rad;
           Vector3 direction = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0.0f);
           // The offset and velocity share one unit direction, so each shot leaves 0.65 units out
           // along its own line at speed 8.

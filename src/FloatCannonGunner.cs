@@ -35,7 +35,7 @@ public class FloatCannonGunner : MonoBehaviour
       {
         // Nineteen directions 5 degrees apart, from 135 to 225 degrees, so a 90 degree fan opening
         // left.
-        angle = (135 + index * 5) * 0.017453292f;
+        angle = (135 + index * 5) * Mathf.Deg2Rad;
         FloatCannonGunner.itsVelocity[index] = new Vector3(Mathf.Cos(angle) * 5f, Mathf.Sin(angle) * 5f, 0.0f);
       }
       FloatCannonGunner.itsSize = 0.11f;

@@ -76,9 +76,9 @@ public class FlyingDwarfGunner : MonoBehaviour
             // The angle is unsigned, so the sign of the vertical offset decides whether to tilt up
             // or down from 180 degrees.
             if (0 < toTarget.y)
-              fireAngle = (180f - angle) * ((float) Math.PI / 180f);
+              fireAngle = (180f - angle) * Mathf.Deg2Rad;
             else
-              fireAngle = (180f + angle) * ((float) Math.PI / 180f);
+              fireAngle = (180f + angle) * Mathf.Deg2Rad;
           }
         }
       }
