@@ -47,11 +47,11 @@ public class BossCoveringGunner : UnityEngine.MonoBehaviour {
 		itsEmitVelocity = -UnityEngine.Vector3.right * 10.0f ;
 	}
 	public	virtual void Update(){
-		UnityEngine.Vector3 vector = new UnityEngine.Vector3() ;
-		UnityEngine.RaycastHit hit = new UnityEngine.RaycastHit() ;
+		UnityEngine.Vector3 vector ;
+		UnityEngine.RaycastHit hit ;
 		float angleDeg = 0.0f ;
 		float angleRad = 0.0f ;
-		bool hitFlag = new bool() ;
+		bool hitFlag ;
 
 		if( itsFireTime < UnityEngine.Time.time ){
 			// Aiming happens only on the first shot of a burst; the later shots reuse the same

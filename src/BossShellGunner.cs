@@ -83,14 +83,12 @@ public class BossShellGunner : UnityEngine.MonoBehaviour {
 		}
 	}
 	public	virtual void Update(){
-		UnityEngine.Vector3 matrix = new UnityEngine.Vector3() ;
-		int i = new int() ;
-
-		matrix = itsTransform.position ;
+		UnityEngine.Vector3 aPosition = itsTransform.position ;
+		int i ;
 
 		// Gun 0 fires single shots 0.03 s apart, ten per burst, counting 0 to 9.
 		if( itsFireTime[0] < UnityEngine.Time.time ){
-			itsBulletManager.SingleShot( matrix + itsOffset[0],
+			itsBulletManager.SingleShot( aPosition + itsOffset[0],
 										itsVelocity[0],
 										itsSize[0],
 										itsEnergy[0] + UnityEngine.Random.Range( 0.0f, 0.125f ),
@@ -109,7 +107,7 @@ public class BossShellGunner : UnityEngine.MonoBehaviour {
 
 		// Guns 1 and 2 fire their whole fan each step, five times per burst, 0.04 s apart.
 		if( itsFireTime[1] < UnityEngine.Time.time ){
-			for( i = 1 ; i < 6 ; i ++ )	itsBulletManager.SingleShot( matrix + itsOffset[1],
+			for( i = 1 ; i < 6 ; i ++ )	itsBulletManager.SingleShot( aPosition + itsOffset[1],
 																	itsVelocity[i],
 																	itsSize[1],
 																	itsEnergy[1] + UnityEngine.Random.Range( 0.0f, 0.125f ),
@@ -127,7 +125,7 @@ public class BossShellGunner : UnityEngine.MonoBehaviour {
 		}
 
 		if( itsFireTime[2] < UnityEngine.Time.time ){
-			for( i = 6 ; i < 13 ; i ++ )	itsBulletManager.SingleShot( matrix + itsOffset[2],
+			for( i = 6 ; i < 13 ; i ++ )	itsBulletManager.SingleShot( aPosition + itsOffset[2],
 																	itsVelocity[i],
 																	itsSize[2],
 																	itsEnergy[2] + UnityEngine.Random.Range( 0.0f, 0.125f ),

@@ -22,7 +22,6 @@ public class CollisionActionX : MonoBehaviour
     
     public IEnumerator Start () {
         RaycastHit [] theHits = null;
-        RaycastHit theHit;
         CollisionActionA theCollisionAction = null;
         if (! itsTargetTransform) itsTargetTransform = GameObject.FindWithTag("Player").transform;
         while (true) {
@@ -36,8 +35,7 @@ public class CollisionActionX : MonoBehaviour
                     // once, then keeps it.
                     theHits = Physics.RaycastAll (itsTargetTransform.position + new Vector3 (0, 0, -2), Vector3.forward, 2);
                     if (theHits != null)
-                        foreach (var i in theHits) {
-                            theHit = i;
+                        foreach (var theHit in theHits) {
                             theCollisionAction = theHit.collider.GetComponent <CollisionActionA> ();
                             if (theCollisionAction && theCollisionAction.GetObjectType () == 1) {
                                 itsTargetAction = theCollisionAction;

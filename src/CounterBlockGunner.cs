@@ -71,39 +71,38 @@ public class CounterBlockGunner : MonoBehaviour
 
   public virtual void Update()
   {
-    CounterBlockGunner counterBlockGunner = this;
-    if (counterBlockGunner.itsFireTime >= Time.time)
+    if (this.itsFireTime >= Time.time)
       return;
     // Each firing fires one group of five and moves on to the next, so the three groups take turns
     // round-robin.
-    switch (counterBlockGunner.itsFireIndex)
+    switch (this.itsFireIndex)
     {
       case 0:
-        counterBlockGunner.SingleShot(0);
-        counterBlockGunner.SingleShot(1);
-        counterBlockGunner.SingleShot(2);
-        counterBlockGunner.SingleShot(3);
-        counterBlockGunner.SingleShot(4);
-        counterBlockGunner.itsFireIndex = 1;
+        this.SingleShot(0);
+        this.SingleShot(1);
+        this.SingleShot(2);
+        this.SingleShot(3);
+        this.SingleShot(4);
+        this.itsFireIndex = 1;
         break;
       case 1:
-        counterBlockGunner.SingleShot(5);
-        counterBlockGunner.SingleShot(6);
-        counterBlockGunner.SingleShot(7);
-        counterBlockGunner.SingleShot(8);
-        counterBlockGunner.SingleShot(9);
-        counterBlockGunner.itsFireIndex = 2;
+        this.SingleShot(5);
+        this.SingleShot(6);
+        this.SingleShot(7);
+        this.SingleShot(8);
+        this.SingleShot(9);
+        this.itsFireIndex = 2;
         break;
       default:
-        counterBlockGunner.SingleShot(10);
-        counterBlockGunner.SingleShot(11);
-        counterBlockGunner.SingleShot(12);
-        counterBlockGunner.SingleShot(13);
-        counterBlockGunner.SingleShot(14);
-        counterBlockGunner.itsFireIndex = 0;
+        this.SingleShot(10);
+        this.SingleShot(11);
+        this.SingleShot(12);
+        this.SingleShot(13);
+        this.SingleShot(14);
+        this.itsFireIndex = 0;
         break;
     }
-    counterBlockGunner.itsFireTime = Time.time + counterBlockGunner.itsInterval;
+    this.itsFireTime = Time.time + this.itsInterval;
   }
 
   private void SingleShot(int theIndex)

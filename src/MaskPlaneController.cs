@@ -23,10 +23,7 @@ public class MaskPlaneController : MonoBehaviour
 
     public void Update()
     {
-        var aMaxAlpha = default(int);
-        var aMinAlpha = default(int);
-        var s = default(Color);
-        var t = default(Color);
+        var aColor = default(Color);
 
         if (isMaskOn)
         {
@@ -38,16 +35,15 @@ public class MaskPlaneController : MonoBehaviour
                 // stops.
                 if (1.0F < itsMaskAlpha)
                 {
-                    aMaxAlpha = 1;
-                    s = itsRenderer.material.color;
-                    s.a = aMaxAlpha;
-                    itsRenderer.material.color = s;
+                    aColor = itsRenderer.material.color;
+                    aColor.a = 1;
+                    itsRenderer.material.color = aColor;
                 }
                 else
                 {
-                    t = itsRenderer.material.color;
-                    t.a = itsMaskAlpha;
-                    itsRenderer.material.color = t;
+                    aColor = itsRenderer.material.color;
+                    aColor.a = itsMaskAlpha;
+                    itsRenderer.material.color = aColor;
                 }
             }
         }
@@ -60,17 +56,16 @@ public class MaskPlaneController : MonoBehaviour
                 // Once alpha reaches zero the renderer is hidden until MaskOn shows it again.
                 if (itsMaskAlpha < 0)
                 {
-                    aMinAlpha = 0;
-                    s = itsRenderer.material.color;
-                    s.a = aMinAlpha;
-                    itsRenderer.material.color = s;
+                    aColor = itsRenderer.material.color;
+                    aColor.a = 0;
+                    itsRenderer.material.color = aColor;
                     itsRenderer.enabled = false;
                 }
                 else
                 {
-                    t = itsRenderer.material.color;
-                    t.a = itsMaskAlpha;
-                    itsRenderer.material.color = t;
+                    aColor = itsRenderer.material.color;
+                    aColor.a = itsMaskAlpha;
+                    itsRenderer.material.color = aColor;
                 }
             }
         }
