@@ -47,7 +47,7 @@ public class BossCoveringGunner : UnityEngine.MonoBehaviour {
 		itsEmitVelocity = -UnityEngine.Vector3.right * 10.0f ;
 	}
 	public	virtual void Update(){
-		UnityEngine.Vector3 vector ;
+		UnityEngine.Vector3 toTarget ;
 		UnityEngine.RaycastHit hit ;
 		float angleDeg = 0.0f ;
 		float angleRad = 0.0f ;
@@ -59,19 +59,19 @@ public class BossCoveringGunner : UnityEngine.MonoBehaviour {
 			if( itsFireCountShort == 0 ){
 				hitFlag = false ;
 				itsEmitPosition = itsTransform.position ;
-				vector = itsTargetTransform.position - itsEmitPosition ;
+				toTarget = itsTargetTransform.position - itsEmitPosition ;
 
 				// Aims only within 10 units and within 30 degrees of the left direction.
-				if( vector.magnitude < 10.0f ){
-					angleDeg = UnityEngine.Vector3.Angle( vector, -UnityEngine.Vector3.right ) ;
+				if( toTarget.magnitude < 10.0f ){
+					angleDeg = UnityEngine.Vector3.Angle( toTarget, -UnityEngine.Vector3.right ) ;
 					// The sphere cast must hit the player itself, within 0.1, or else the shot
 					// counts as blocked.
-					if( angleDeg < 30.0f && UnityEngine.Physics.SphereCast( itsEmitPosition, 0.4f, vector, out hit, vector.magnitude ) )
+					if( angleDeg < 30.0f && UnityEngine.Physics.SphereCast( itsEmitPosition, 0.4f, toTarget, out hit, toTarget.magnitude ) )
 						if( (hit.transform.position - itsTargetTransform.position).magnitude < 0.1f ){
 							hitFlag = true ;
 							// Angle gives only the size, so the sign of y picks the side: for
 							// example, 20 degrees with the player above gives 160 degrees.
-							if( 0.0f < vector.y )	angleRad = (180.0f-angleDeg) * UnityEngine.Mathf.Deg2Rad ;
+							if( 0.0f < toTarget.y )	angleRad = (180.0f-angleDeg) * UnityEngine.Mathf.Deg2Rad ;
 							else		angleRad = (180.0f+angleDeg) * UnityEngine.Mathf.Deg2Rad ;
 						}
 				}

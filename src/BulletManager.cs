@@ -12,16 +12,16 @@ public class BulletManager : MonoBehaviour
     private Transform itsPlayerTransform;
     private Vector3 itsPlayerPosition;
     private Bounds itsPlayerBounds;
-    private Vector3 [] itsScateTable;
+    private Vector3 [] itsScaleTable;
     
     public void Awake () {
         itsEmitter = GetComponent <ParticleEmitter> ();
         // A 17 by 13 box centered on the player; shots starting inside it are never culled.
         itsPlayerBounds = new Bounds (Vector3.zero, new Vector3 (17, 13, 1));
-        itsScateTable = new Vector3 [150];
+        itsScaleTable = new Vector3 [150];
         // Entry i shrinks offsets for a lifetime of about i/10 seconds, e.g. i = 9 gives 8.5 /
         // 12.5 = 0.68 along X.
-        for (var i = 0; i < 150; i ++) itsScateTable[i] = new Vector3 (8.5f / (8.5f + (i + 1) * 0.4f), 6.5f / (6.5f + (i + 1) * 0.4f), 1);
+        for (var i = 0; i < 150; i ++) itsScaleTable[i] = new Vector3 (8.5f / (8.5f + (i + 1) * 0.4f), 6.5f / (6.5f + (i + 1) * 0.4f), 1);
     }
     
     public IEnumerator Start () {
@@ -39,8 +39,8 @@ public class BulletManager : MonoBehaviour
         if (theCulling && ! itsPlayerBounds.Contains (thePosition)) {
             var aPosition = thePosition + theVelocity * theEnergy;
             // Energy must stay below 15 or the index leaves the 150-entry table.
-            var aScate = itsScateTable[Mathf.FloorToInt (theEnergy * 10)];
-            var aExt = Vector3.Scale (aPosition - itsPlayerPosition, aScate) - (thePosition - itsPlayerPosition);
+            var aScale = itsScaleTable[Mathf.FloorToInt (theEnergy * 10)];
+            var aExt = Vector3.Scale (aPosition - itsPlayerPosition, aScale) - (thePosition - itsPlayerPosition);
             var aDistance = 0.0f;
             if (itsPlayerBounds.IntersectRay (new Ray (thePosition, aExt), out aDistance)) {
                 // Culled when the box lies beyond the travel vector, or the ray never meets it.

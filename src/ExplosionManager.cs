@@ -37,25 +37,25 @@ public class ExplosionManager : MonoBehaviour
     {
         var aVelocity = new Vector3();
         var aPointNum = default(int);
-        var aVelAbs = default(float);
-        var aIsCulling = default(bool);
+        var aPointSize = default(float);
+        var aVisibility = default(bool);
         var s = default(int);
 
         // With culling on, the burst plays only if the player lies in a 28 by 24 box centred on
         // the explosion; with culling off it always plays.
-        if (theCullingMode) aIsCulling = new Rect(thePosition.x - 14, thePosition.y - 12, 28, 24).Contains(itsPlayerPosition); else aIsCulling = true;
+        if (theCullingMode) aVisibility = new Rect(thePosition.x - 14, thePosition.y - 12, 28, 24).Contains(itsPlayerPosition); else aVisibility = true;
 
-        if (aIsCulling)
+        if (aVisibility)
         {
             // Particle count grows with the square of size: size 0.5 gives 25 particles, size 2
             // gives 400; a size of zero emits nothing.
             aPointNum = Mathf.RoundToInt(theSize * theSize * 100);
-            aVelAbs = Mathf.Sqrt(theSize) * UnityEngine.Random.Range(0.12f, 0.18f);
+            aPointSize = Mathf.Sqrt(theSize) * UnityEngine.Random.Range(0.12f, 0.18f);
 
             for (s = 0; s < aPointNum; ++s)
             {
                 aVelocity = theSize * UnityEngine.Random.insideUnitSphere;
-                itsEmitter.Emit(thePosition + aVelocity * 0.35F, (aVelocity + (Vector3)theBias) * 1.5F, aVelAbs, UnityEngine.Random.Range(0.3f, 0.5f), Color.white);
+                itsEmitter.Emit(thePosition + aVelocity * 0.35F, (aVelocity + (Vector3)theBias) * 1.5F, aPointSize, UnityEngine.Random.Range(0.3f, 0.5f), Color.white);
             }
         }
     }

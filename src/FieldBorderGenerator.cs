@@ -15,7 +15,7 @@ public class FieldBorderGenerator : MonoBehaviour
     {
         var aTransform = default(Transform);
         var s = default(int);
-        var aZ = default(float);
+        var aEdgePosition = default(float);
 
         aTransform = transform;
 
@@ -29,19 +29,19 @@ public class FieldBorderGenerator : MonoBehaviour
         // height.
         for (s = 0; s < 4; ++s)
         {
-            aZ = 3.5F + s * 8;
+            aEdgePosition = 3.5F + s * 8;
 
-            Instantiate(itsOutside, new Vector3(-5.5F, aZ, 0), Quaternion.identity).transform.parent = aTransform;
-            Instantiate(itsOutside, new Vector3(132.5F, aZ, 0), Quaternion.identity).transform.parent = aTransform;
+            Instantiate(itsOutside, new Vector3(-5.5F, aEdgePosition, 0), Quaternion.identity).transform.parent = aTransform;
+            Instantiate(itsOutside, new Vector3(132.5F, aEdgePosition, 0), Quaternion.identity).transform.parent = aTransform;
         }
 
         // Sixteen pieces per edge spaced 8 apart cover the 128-unit width.
         for (s = 0; s < 16; ++s)
         {
-            aZ = 3.5F + s * 8;
+            aEdgePosition = 3.5F + s * 8;
 
-            Instantiate(itsOutside, new Vector3(aZ, -5.5F, 0), Quaternion.identity).transform.parent = aTransform;
-            Instantiate(itsOutside, new Vector3(aZ, 36.5F, 0), Quaternion.identity).transform.parent = aTransform;
+            Instantiate(itsOutside, new Vector3(aEdgePosition, -5.5F, 0), Quaternion.identity).transform.parent = aTransform;
+            Instantiate(itsOutside, new Vector3(aEdgePosition, 36.5F, 0), Quaternion.identity).transform.parent = aTransform;
         }
 
         // Blocks at x -1 and x 128 border columns 0 to 127; the loops after this add rows -1 and

@@ -33,9 +33,9 @@ public class FieldObjectsGenerator : MonoBehaviour
         var aHubTransform = default(Transform);
         var s = default(int);
         var t = default(int);
-        var aDetaEnd = default(int);
+        var aDataEnd = default(int);
         var aLineWidth = default(int);
-        var aZ = default(int);
+        var aY = default(int);
         var aPrefab = default(GameObject);
         var aPrefabKey = default(string);
         var aStartPosition = default(Vector2);
@@ -51,12 +51,12 @@ public class FieldObjectsGenerator : MonoBehaviour
 
         // Row tokens are 1 to 32 at most; the last token is never read, so text with fewer than
         // three tokens builds no rows. Each row is cut to 128 columns.
-        aDetaEnd = Mathf.Min(aScenaryLine.Length - 1, 33);
+        aDataEnd = Mathf.Min(aScenaryLine.Length - 1, 33);
 
-        for (s = 1; s < aDetaEnd; ++s)
+        for (s = 1; s < aDataEnd; ++s)
         {
             // Row token 1 lands at y 31 and token 32 at y 0, so the text reads top-down.
-            aZ = 32 - s;
+            aY = 32 - s;
             aLineWidth = Mathf.Min(aScenaryLine[s].Length, 128);
 
             for (t = 0; t < aLineWidth; ++t)
@@ -74,7 +74,7 @@ public class FieldObjectsGenerator : MonoBehaviour
                     // appear the start is (0,0).
                     case "0":
 
-                        aStartPosition = new Vector2(t, aZ);
+                        aStartPosition = new Vector2(t, aY);
 
                         break;
 
@@ -83,7 +83,7 @@ public class FieldObjectsGenerator : MonoBehaviour
                         aPrefab = GetPrefab(aPrefabKey);
                         // Unknown keys give null and are skipped. Each prefab keeps its own
                         // rotation.
-                        if (aPrefab) Instantiate(aPrefab, new Vector3(t, aZ, 0), aPrefab.transform.rotation).transform.parent = aHubTransform;
+                        if (aPrefab) Instantiate(aPrefab, new Vector3(t, aY, 0), aPrefab.transform.rotation).transform.parent = aHubTransform;
 
                         break;
                 }

@@ -88,7 +88,7 @@ public class HelpManager : MonoBehaviour
 
     public void OnGUI()
     {
-        var aDetaEnd = default(int);
+        var aPage = default(int);
 
         if (isHelpActive)
         {
@@ -108,10 +108,10 @@ public class HelpManager : MonoBehaviour
 
             // Page numbers start at 1 and sit 25 units apart; the current one is drawn one unit
             // higher in the larger style.
-            for (aDetaEnd = 1; aDetaEnd <= itsPageCount; ++aDetaEnd)
+            for (aPage = 1; aPage <= itsPageCount; ++aPage)
             {
-                if (aDetaEnd == itsCurrentPage + 1) GUI.Label(new Rect(220 + aDetaEnd * 25, 482, 25, 24), aDetaEnd.ToString(), itsPageLgStyle);
-                else GUI.Label(new Rect(220 + aDetaEnd * 25, 483, 25, 24), aDetaEnd.ToString(), itsPageStStyle);
+                if (aPage == itsCurrentPage + 1) GUI.Label(new Rect(220 + aPage * 25, 482, 25, 24), aPage.ToString(), itsPageLgStyle);
+                else GUI.Label(new Rect(220 + aPage * 25, 483, 25, 24), aPage.ToString(), itsPageStStyle);
             }
 
             GUI.DrawTexture(new Rect(150, 514, 500, 60), itsHelpGuidePicture);
@@ -126,7 +126,7 @@ public class HelpManager : MonoBehaviour
     /// </summary>
     public void HelpStart()
     {
-        var aDetaEnd = default(int);
+        var aPage = default(int);
 
         if (itsPageCount < 1)
         {
@@ -137,9 +137,9 @@ public class HelpManager : MonoBehaviour
             {
                 itsHelpString = new string[itsPageCount];
 
-                for (aDetaEnd = 0; aDetaEnd < itsPageCount; ++aDetaEnd)
+                for (aPage = 0; aPage < itsPageCount; ++aPage)
                 {
-                    itsHelpString[aDetaEnd] = itsHelpText[aDetaEnd].text;
+                    itsHelpString[aPage] = itsHelpText[aPage].text;
                 }
             }
 

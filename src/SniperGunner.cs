@@ -52,14 +52,14 @@ public class SniperGunner : MonoBehaviour
     
     public void Update () {
         var aTargetPosition = itsTargetTransform.position;
-        var aSameDirection = false;
+        var isFire = false;
         var angle = 0.0f;
         
         // itsFireCountShort 0 aims, 1 to 5 repeat that aim; 9 marks a burst with no clear aim, which
         // fires nothing and ends at once.
         if (itsFireTime < Time.time) {
             if (itsFireCountShort == 0) {
-                aSameDirection = false;
+                isFire = false;
                 if (itsTargetController.IsTargetActive ()) {
                     itsEmitPosition = itsTransform.position;
                     // Velocity from last frame's position; this relies on itsTargetLastPosition
@@ -83,25 +83,25 @@ public class SniperGunner : MonoBehaviour
                                 // A hit counts as clear only if the hit object sits within 0.1 of
                                 // the predicted point.
                                 if ((aHit.transform.position - aTargetPredictedPosition).magnitude < 0.1f) {
-                                    aSameDirection = true;
+                                    isFire = true;
                                     angle = (180 + itsTransform.eulerAngles.z - aAngle) * Mathf.Deg2Rad;
                                 }
                             } else {
-                                aSameDirection = true;
+                                isFire = true;
                                 angle = (180 + itsTransform.eulerAngles.z - aAngle) * Mathf.Deg2Rad;
                             }
                         }
                     }
                 }
-                if (aSameDirection) itsEmitVelocity = new Vector3 (Mathf.Cos (angle), Mathf.Sin (angle), 0) * itsSpeed;
+                if (isFire) itsEmitVelocity = new Vector3 (Mathf.Cos (angle), Mathf.Sin (angle), 0) * itsSpeed;
                 else {
                     itsEmitVelocity = - Vector3.right * 10;
                     // Setting 9 skips the 5-shot repeat, so the next step resets and waits
                     // itsInterval.
                     itsFireCountShort = 9;
                 }
-            } else aSameDirection = true;
-            if (aSameDirection) itsBulletManager.SingleShot (itsTransform.position, itsEmitVelocity, itsSize, itsEnergy, itsColor, 0, true);
+            } else isFire = true;
+            if (isFire) itsBulletManager.SingleShot (itsTransform.position, itsEmitVelocity, itsSize, itsEnergy, itsColor, 0, true);
             if (itsFireCountShort < 5) {
                 itsFireCountShort ++;
                 itsFireTime = Time.time + 0.1f;
