@@ -79,7 +79,7 @@ public class LauncherAction : MonoBehaviour {
 
 		// The launch body is parked 50 units back along z when idle and brought forward only while
 		// launching.
-		itsMayfly1Instance = Instantiate(itsMayfly1, itsTransform.position + new Vector3(0, 0, -50), Quaternion.identity) as GameObject;
+		itsMayfly1Instance = Instantiate(itsMayfly1, itsTransform.position + new Vector3(0, 0, -50), Quaternion.identity);
 		itsMayfly1Instance.transform.parent = itsTransform;
 
 		itsLaunchSpeed = itsTransform.TransformDirection(new Vector3(-2.4f, 1, 0));
@@ -94,7 +94,7 @@ public class LauncherAction : MonoBehaviour {
 			// Phases 1 to 4 each add one body once the guide has risen far enough; e.g. phase 2
 			// spawns when y reaches -0.5.
 			if(-1 + 0.25f * itsPhase <= itsLaunchGuide.localPosition.y) {
-				anInstance = Instantiate(itsMayfly0, itsLaunchGuide.TransformPoint(new Vector3(0, 0.625f - 0.25f * itsPhase, 0)), Quaternion.identity) as GameObject;
+				anInstance = Instantiate(itsMayfly0, itsLaunchGuide.TransformPoint(new Vector3(0, 0.625f - 0.25f * itsPhase, 0)), Quaternion.identity);
 				anInstance.transform.parent = itsLaunchGuide;
 
 				if(itsPhase == 1) itsLaunchTop = anInstance.transform;
